@@ -4,7 +4,7 @@ namespace ValdaTia
 {
     public static class Counter
     {
-        internal static SELDEVEX_Plugin.ICounter s_Instance;
+        internal static GalmeVia.ICounter s_Instance;
 
         static Counter()
         {

@@ -4,7 +4,7 @@ namespace ValdaTia
 {
     public static class DA
     {
-        internal static SELDEVEX_Plugin.IDA s_Instance;
+        internal static GalmeVia.IDA s_Instance;
 
         static DA()
         {

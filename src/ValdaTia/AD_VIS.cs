@@ -5,8 +5,6 @@ using System.ComponentModel;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 
-using LabVIEW.ApplicationBuilder;
-using LabVIEW.Utility;
 
 namespace ValdaTia
 {

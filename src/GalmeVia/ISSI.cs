@@ -1,0 +1,9 @@
+using System;
+using System.Linq;
+
+namespace GalmeVia
+{
+    public interface ISSI
+    {
+    }
+}
