@@ -1,0 +1,46 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+
+/// <summary>Does what the user of the host does with the wrapper's modal dialogs: reads and closes them.</summary>
+static class Dialogs
+{
+    /// <summary>Runs the call; each dialog it shows is read, handed to answer (if any), then closed. Returns the text of each dialog.</summary>
+    public static List<string> Answer(Action call, Action<Form> answer = null)
+    {
+        var shown = new List<string>();
+        var handled = new HashSet<Form>();
+        var timer = new Timer { Interval = 50 };
+        timer.Tick += delegate
+        {
+            foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && handled.Add(f)).ToArray())
+            {
+                shown.Add(Text(form));
+                answer?.Invoke(form);
+                if (form.Visible)
+                    form.Close();
+            }
+        };
+        timer.Start();
+        try
+        {
+            call();
+        }
+        finally
+        {
+            timer.Dispose();
+        }
+        return shown;
+    }
+
+    public static string Text(Control control)
+    {
+        return string.Join("\n", new[] { control.Text }.Concat(control.Controls.Cast<Control>().Select(Text)).Where(t => t != ""));
+    }
+
+    public static void Click(Form form, string button)
+    {
+        form.Controls.OfType<Button>().Single(b => b.Text == button).PerformClick();
+    }
+}
