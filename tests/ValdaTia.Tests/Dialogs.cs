@@ -36,7 +36,10 @@ static class Dialogs
 
     public static string Text(Control control)
     {
-        return string.Join("\n", new[] { control.Text }.Concat(control.Controls.Cast<Control>().Select(Text)).Where(t => t != ""));
+        // Mono's message box paints its text, which it keeps in a field of its own.
+        var painted = control.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+        var texts = new[] { control.Text, (string)painted?.GetValue(control) ?? "" };
+        return string.Join("\n", texts.Concat(control.Controls.Cast<Control>().Select(Text)).Where(t => t != ""));
     }
 
     public static void Click(Form form, string button)

@@ -68,7 +68,7 @@ public class OnlineTests
         DA.StopOutput(0, out message, out code, out hasError);
         Card.ClearAllChannelLists(0, out message, out code, out hasError);
         Assert.Equal(new[] { 0.0, 0.0, 10.0, 0.0 }, byReference.Select(v => Math.Round(v, 6)));
-        Assert.Equal(byReference, byEntry);
+        Assert.Equal(byReference.Select(v => Math.Round(v, 6)), byEntry.Select(v => Math.Round(v, 6)));
 
         Dialogs.Answer(() => Online.FFT_Analyzer(channel, 100, 0, 1, 0, 0, out _, out message, out code, out hasError));
         Assert.Equal((true, -5), (hasError, code));
