@@ -159,30 +159,22 @@ namespace GalmeVia
 
         public void SaveDevicePropertiesToDisk(string Filename, object Properties)
         {
-            string text;
-            SerializeDeviceProperties(Properties, out text);
-            File.WriteAllText(Filename, text);
+            File.WriteAllText(Filename, Xml.Write(Sim.Ref<DeviceProperties>(Properties, "device properties")));
         }
 
         public void SaveMAIPropertiesToDisk(string Filename, object Properties)
         {
-            string text;
-            SerializeMAIProperties(Properties, out text);
-            File.WriteAllText(Filename, text);
+            File.WriteAllText(Filename, Xml.Write(Sim.Ref<MAIProperties>(Properties, "MAI properties")));
         }
 
         public void SaveDeviceSettingsToDisk(string Filename, object Settings)
         {
-            string text;
-            SerializeDeviceSettings(Settings, out text);
-            File.WriteAllText(Filename, text);
+            File.WriteAllText(Filename, Xml.Write(Sim.Ref<DeviceSettings>(Settings, "device settings")));
         }
 
         public void SaveMAISettingsToDisk(string Filename, object Settings)
         {
-            string text;
-            SerializeMAISettings(Settings, out text);
-            File.WriteAllText(Filename, text);
+            File.WriteAllText(Filename, Xml.Write(Sim.Ref<MAISettings>(Settings, "MAI settings")));
         }
 
         public void LoadDevicePropertiesFromDisk(string Filename, out object Properties)
