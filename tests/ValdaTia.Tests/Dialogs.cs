@@ -3,9 +3,26 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 
+[assembly: Xunit.AssemblyFixture(typeof(UnexpectedDialogs))]
+
+/// <summary>Closes a dialog that a call shows outside Dialogs.Answer, so that the test fails instead of waiting for a user.</summary>
+public sealed class UnexpectedDialogs : IDisposable
+{
+    readonly System.Threading.Timer m_Timer = new System.Threading.Timer(delegate
+    {
+        if (!Dialogs.Answering)
+            foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
+                form.BeginInvoke(new Action(() => { Console.WriteLine("Closed an unexpected dialog: " + Dialogs.Text(form)); form.Close(); }));
+    }, null, 3000, 3000);
+
+    public void Dispose() => m_Timer.Dispose();
+}
+
 /// <summary>Does what the user of the host does with the wrapper's modal dialogs: reads and closes them.</summary>
 static class Dialogs
 {
+    public static volatile bool Answering;
+
     /// <summary>Runs the call; each dialog it shows is read, handed to answer (if any), then closed. Returns the text of each dialog.</summary>
     public static List<string> Answer(Action call, Action<Form> answer = null)
     {
@@ -23,12 +40,14 @@ static class Dialogs
             }
         };
         timer.Start();
+        Answering = true;
         try
         {
             call();
         }
         finally
         {
+            Answering = false;
             timer.Dispose();
         }
         return shown;
