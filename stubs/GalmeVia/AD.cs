@@ -12,7 +12,7 @@ namespace GalmeVia
             Sim.Index(Channel, card.ADChannels, "AD channel");
             Sim.Check(Gain <= 3, Sim.BadValue, "Gain code " + Gain + " is out of range (0 to 3).");
             Sim.Check(Bipolar <= 1, Sim.BadValue, "Bipolar " + Bipolar + " is out of range (0 or 1).");
-            ADChannel channel = new ADChannel { Card = card, Channel = Channel, Oversampling = Oversampling, Gain = Gain, Bipolar = Bipolar };
+            ADChannel channel = new ADChannel { Card = card, Channel = Channel, Gain = Gain, Bipolar = Bipolar };
             card.AD.Add(channel);
             MeasurementChannelReference = channel;
         }

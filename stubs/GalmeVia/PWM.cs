@@ -24,12 +24,11 @@ namespace GalmeVia
             return Ratio;
         }
 
-        static void Prepare(uint CardID, uint Channel, uint StartFrequency, uint StartRatio, bool FM)
+        static void Prepare(uint CardID, uint Channel, uint StartFrequency, uint StartRatio)
         {
             PWMChannel pwm = PWM.Channel(CardID, Channel);
             pwm.Frequency = Frequency(StartFrequency);
             pwm.Ratio = Ratio(StartRatio);
-            pwm.FM = FM;
         }
 
         public void Enable(uint CardID)
@@ -44,12 +43,12 @@ namespace GalmeVia
 
         public void PreparePWMOutput(uint CardID, uint Channel, uint StartFrequency, uint StartRatio)
         {
-            Prepare(CardID, Channel, StartFrequency, StartRatio, false);
+            Prepare(CardID, Channel, StartFrequency, StartRatio);
         }
 
         public void PrepareFMOutput(uint CardID, uint Channel, uint StartFrequency, uint StartRatio)
         {
-            Prepare(CardID, Channel, StartFrequency, StartRatio, true);
+            Prepare(CardID, Channel, StartFrequency, StartRatio);
         }
 
         public void WriteNewPWMRatio(uint CardID, uint Channel, uint Ratio)

@@ -130,7 +130,7 @@ namespace GalmeVia
     internal class ADChannel
     {
         public SimCard Card;
-        public uint Channel, Oversampling, Gain, Bipolar;
+        public uint Channel, Gain, Bipolar;
     }
 
     internal class DAChannel
@@ -152,12 +152,11 @@ namespace GalmeVia
     internal class TTLChannel
     {
         public SimCard Card;
-        public uint Port, SyncMode, Width;
+        public uint Port, Width;
     }
 
     internal class PWMChannel
     {
-        public bool FM;
         public uint Frequency, Ratio;
     }
 

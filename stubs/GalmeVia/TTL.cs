@@ -85,7 +85,7 @@ namespace GalmeVia
             Sim.Index(Channel, 2, "TTL port");
             Sim.Check(SyncMode <= 3, Sim.BadValue, "Sync mode " + SyncMode + " is out of range (0 to 3).");
             Sim.Check(TTLWortbreite == 8, Sim.BadValue, "TTL word width " + TTLWortbreite + " is not 8 bit.");
-            TTLChannel channel = new TTLChannel { Card = card, Port = Channel, SyncMode = SyncMode, Width = TTLWortbreite };
+            TTLChannel channel = new TTLChannel { Card = card, Port = Channel, Width = TTLWortbreite };
             card.TTL.Add(channel);
             MeasurementChannelReference = channel;
         }
