@@ -744,7 +744,8 @@ namespace ValdaTia
     /// <param name="CardID">Identifier for the card, error occurs with.</param>
     public static void ErrorHandler(string ErrorMessageIN, int ErrorCodeIN, bool HasErrorIN, int CardID)
     {
-      CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), ErrorMessageIN, "");
+      if (HasErrorIN)
+        CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), ErrorMessageIN, "", ErrorCodeIN, CardID);
 
       return;
     }

@@ -56,9 +56,11 @@ namespace MAI
             Browse.SetBounds(480, 290, 70, 24);
             Browse.Click += delegate
             {
-                FolderBrowserDialog Browser = new FolderBrowserDialog();
-                if (Browser.ShowDialog(this) == DialogResult.OK)
-                    m_TempPath.Text = Browser.SelectedPath;
+                using (FolderBrowserDialog Browser = new FolderBrowserDialog())
+                {
+                    if (Browser.ShowDialog(this) == DialogResult.OK)
+                        m_TempPath.Text = Browser.SelectedPath;
+                }
             };
 
             m_Copy.Text = "Copy the files into the expected folder";

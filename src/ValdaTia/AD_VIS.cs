@@ -55,7 +55,7 @@ namespace ValdaTia
 
             try
             {
-                string asmName = args.Name.Substring(0, args.Name.IndexOf(","));
+                string asmName = args.Name.Split(',')[0];
 
                 if ((asmName.Contains("MAI_v2_NET")) && asmName.Contains(".resources"))
                     return null;

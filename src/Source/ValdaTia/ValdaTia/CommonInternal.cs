@@ -163,7 +163,10 @@ namespace ValdaTia
 
             rk = rk.OpenSubKey(sRegistrykey);
             if (rk != null)
+            {
                 g_sLVPath = (string)rk.GetValue("Path");
+                rk.Close();
+            }
 
             if (string.IsNullOrEmpty(g_sLVPath))
                 g_sLVPath = getWOWRegentry(sRegistrykey, "Path");
@@ -232,6 +235,7 @@ namespace ValdaTia
                    RegKeyFromx64.KEY_READ | RegKeyFromx64.KEY_WOW64_32KEY, out Hkey);
                 RegKeyFromx64.RegQueryValueEx(Hkey, keyname, 0, out Type, str, ref dwBufSize);
                 RegKeyFromx64.RegQueryValueEx(Hkey, keyname, 0, out Type, str, ref dwBufSize);
+                RegKeyFromx64.RegCloseKey(Hkey);
 
                 return str.ToString();
             }

@@ -18,5 +18,8 @@ namespace ValdaTia
 
         [DllImport("advapi32.dll", CharSet = CharSet.Unicode, EntryPoint = "RegQueryValueExW")]
         public static extern int RegQueryValueEx(UIntPtr hKey, string lpValueName, int lpReserved, out uint lpType, StringBuilder lpData, ref uint lpcbData);
+
+        [DllImport("advapi32.dll")]
+        public static extern int RegCloseKey(UIntPtr hKey);
     }
 }
