@@ -55,7 +55,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, CardID);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
@@ -83,7 +82,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, CardID);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
@@ -111,7 +109,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, CardID);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
@@ -140,7 +137,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, CardID);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
@@ -163,7 +159,7 @@ namespace ValdaTia
       ErrorMessage = "";
       ErrorCode = 0;
       HasError = false;
-      DeviceID = (int)-1;
+      DeviceID = -1;
 
       try
       {
@@ -172,7 +168,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, IPAddr, UDPPort);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
@@ -201,7 +196,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         NewDevicesCount = 0;
 
         CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace);
@@ -225,7 +219,7 @@ namespace ValdaTia
       ErrorMessage = "";
       ErrorCode = 0;
       HasError = false;
-      DeviceID = (int)-1;
+      DeviceID = -1;
 
       try
       {
@@ -234,7 +228,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
 
         CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, Settings);
         ErrorMessage = x.Message;
@@ -257,16 +250,15 @@ namespace ValdaTia
       ErrorMessage = "";
       ErrorCode = 0;
       HasError = false;
-      DeviceID = (int)-1;
+      DeviceID = -1;
 
       try
       {
-        s_Instance.ConnectRemoteDevice((object)Settings, out DeviceID);
+        s_Instance.ConnectRemoteDevice(Settings, out DeviceID);
         return;
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
 
         CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, Settings);
         ErrorMessage = x.Message;
@@ -296,7 +288,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
 
         CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, CardID);
         ErrorMessage = x.Message;
@@ -328,7 +319,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, CardID);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
@@ -357,7 +347,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, CardID);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
@@ -386,7 +375,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, CardID);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
@@ -416,7 +404,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, CardID, MasterSlave);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
@@ -446,7 +433,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, CardID, StreamingModeON);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
@@ -476,7 +462,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, CardID);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
@@ -506,7 +491,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, CardID, FlashDataContent);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
@@ -535,7 +519,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, CardID);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
@@ -795,7 +778,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, CardID);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
@@ -817,7 +799,7 @@ namespace ValdaTia
       ErrorMessage = "";
       ErrorCode = 0;
       HasError = false;
-      CardID = (int)-1;
+      CardID = -1;
 
       try
       {
@@ -826,7 +808,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, SerialNumber);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
@@ -881,7 +862,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, CardID);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
@@ -902,7 +882,7 @@ namespace ValdaTia
       ErrorMessage = "";
       ErrorCode = 0;
       HasError = false;
-      CardID = (int)-1;
+      CardID = -1;
 
       try
       {
@@ -911,7 +891,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
@@ -944,7 +923,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, CardID);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
@@ -974,7 +952,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
@@ -1005,7 +982,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, CardID);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
@@ -1036,7 +1012,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, CardID);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
@@ -1075,7 +1050,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, CardID);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
@@ -1105,7 +1079,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, CardID);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
@@ -1137,7 +1110,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, CardID);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
@@ -1171,7 +1143,6 @@ namespace ValdaTia
       }
       catch (Exception x)
       {
-        string MethodeName = MethodInfo.GetCurrentMethod().Name;
         CommonInternal.ShowErrorMessage(s_Instance, MethodInfo.GetCurrentMethod(), x.Message, x.StackTrace, CardID, Data, MinimumNumberOfValuesPerChannel, Timeout);
         ErrorMessage = x.Message;
         ErrorCode = GetLastError();
