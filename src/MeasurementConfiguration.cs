@@ -27,7 +27,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { CardID });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, CardID);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -47,7 +47,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { Properties });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, Properties);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -67,7 +67,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { Settings });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, Settings);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -91,7 +91,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { Settings });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, Settings);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -112,7 +112,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { Properties });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, Properties);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -133,7 +133,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { Settings });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, Settings);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -154,7 +154,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { PropertiesAsText });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, PropertiesAsText);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -174,7 +174,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { SettingsAsText });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, SettingsAsText);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -195,7 +195,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { PropertiesAsText });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, PropertiesAsText);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -215,7 +215,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { SettingsAsText });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, SettingsAsText);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -235,7 +235,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[0]);
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -254,7 +254,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { CardID, Settings });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, CardID, Settings);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -274,7 +274,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { PropertiesDevice });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, PropertiesDevice);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -294,7 +294,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { Settings });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, Settings);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -314,7 +314,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { SettingsOrProperties });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, SettingsOrProperties);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -335,7 +335,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { Filename });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, Filename);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -357,7 +357,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { Filename });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, Filename);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -377,7 +377,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { Filename });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, Filename);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -397,7 +397,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { Filename });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, Filename);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -416,7 +416,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { Filename, Settings });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, Filename, Settings);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -435,7 +435,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { Filename, Settings });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, Filename, Settings);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -454,7 +454,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { Filename, Properties });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, Filename, Properties);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -473,7 +473,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { Filename, Properties });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, Filename, Properties);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -494,7 +494,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { Properties, SettingsToEdit, FormTitle, FileMenuVisible });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, Properties, SettingsToEdit, FormTitle, FileMenuVisible);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -515,7 +515,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { Properties, SettingsToEdit, FormTitle });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, Properties, SettingsToEdit, FormTitle);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;

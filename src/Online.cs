@@ -26,7 +26,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { FilterTyp, SampleRate, CutoffFrequencyLow, CutoffFrequencyHigh , FrequenciesAreNormalized, FilterOrder, FilterWindowType, FilterWindowParameter, ScalePassband});
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, FilterTyp, SampleRate, CutoffFrequencyLow, CutoffFrequencyHigh, FrequenciesAreNormalized, FilterOrder, FilterWindowType, FilterWindowParameter, ScalePassband);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -47,7 +47,7 @@ namespace ValdaTia
             }
             catch (Exception ex)
             {
-                CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { FilterTyp, SampleRate, CutoffFrequencyLow, CutoffFrequencyHigh, FrequenciesAreNormalized, FilterOrder, PassAbsorbtion, StopBandAttenuation, DesignMethod });
+                CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, FilterTyp, SampleRate, CutoffFrequencyLow, CutoffFrequencyHigh, FrequenciesAreNormalized, FilterOrder, PassAbsorbtion, StopBandAttenuation, DesignMethod);
                 ErrorMessage = ex.Message;
                 ErrorCode = Card.GetLastError();
                 HasError = true;
@@ -67,7 +67,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { NumberOfFFTPoints, ResultingSpectrum, Gain, FIRWindowFunction, KaiserWindowParameterBeta });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, NumberOfFFTPoints, ResultingSpectrum, Gain, FIRWindowFunction, KaiserWindowParameterBeta);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -110,7 +110,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-                CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { StartTrigger_Aktiv, StartTrigger_Threshold1, StartTrigger_Threshold2, StartTrigger_Type, StartTrigger_EnabledAtStart, StartTrigger_StartsMeasurement, StartTrigger_SetsTTLPin, StartTrigger_TTLPin, StartTrigger_TTLPinInitialState, StartTrigger_TTLPinTriggeredState, StopTrigger_Aktiv, StopTrigger_Threshold1, StopTrigger_Threshold2, StopTrigger_Type, StopTrigger_EnabledAtStart, StopTrigger_StartsMeasurement, StopTrigger_SetsTTLPin, StopTrigger_TTLPin, StopTrigger_TTLPinInitialState, StopTrigger_TTLPinTriggeredState, ReTrigger });
+                CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, StartTrigger_Aktiv, StartTrigger_Threshold1, StartTrigger_Threshold2, StartTrigger_Type, StartTrigger_EnabledAtStart, StartTrigger_StartsMeasurement, StartTrigger_SetsTTLPin, StartTrigger_TTLPin, StartTrigger_TTLPinInitialState, StartTrigger_TTLPinTriggeredState, StopTrigger_Aktiv, StopTrigger_Threshold1, StopTrigger_Threshold2, StopTrigger_Type, StopTrigger_EnabledAtStart, StopTrigger_StartsMeasurement, StopTrigger_SetsTTLPin, StopTrigger_TTLPin, StopTrigger_TTLPinInitialState, StopTrigger_TTLPinTriggeredState, ReTrigger);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -131,7 +131,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { NominalValue });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, NominalValue);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -150,7 +150,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { P, I, D });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, P, I, D);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -169,7 +169,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { P, I, D, ControllerType, Gain, NominalValue, MinValue, MaxValue, DA_OutputChannel, SampleRate });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, P, I, D, ControllerType, Gain, NominalValue, MinValue, MaxValue, DA_OutputChannel, SampleRate);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;

@@ -26,7 +26,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { CardID });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, CardID);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -45,7 +45,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { CardID });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, CardID);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -64,7 +64,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { CardID, Channel, StartFrequency, StartRatio });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, CardID, Channel, StartFrequency, StartRatio);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -83,7 +83,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { CardID, Channel, StartFrequency, StartRatio });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, CardID, Channel, StartFrequency, StartRatio);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -102,7 +102,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { CardID, Channel, Ratio });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, CardID, Channel, Ratio);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
@@ -121,7 +121,7 @@ namespace ValdaTia
 			}
 			catch (Exception ex)
 			{
-				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, new object[] { CardID, Channel, Frequency });
+				CommonInternal.ShowErrorMessage(s_Instance, System.Reflection.MethodInfo.GetCurrentMethod(), ex.Message, ex.StackTrace, CardID, Channel, Frequency);
 				ErrorMessage = ex.Message;
 				ErrorCode = Card.GetLastError();
 				HasError = true;
