@@ -40,8 +40,7 @@ namespace ValdaTia
 
             string sWRAPPath = Application.StartupPath;
 
-            string sCallerName;
-            sCallerName = Path.GetFileNameWithoutExtension(Application.ExecutablePath);
+            string sCallerName = Path.GetFileNameWithoutExtension(Application.ExecutablePath);
 
             try
             {
@@ -265,17 +264,14 @@ namespace ValdaTia
         }
         private static object CreateInterfaceInstance(Assembly AIAssembly, string AITypename)
         {
-            Type[] Typen = null;
-            object ret = null;
-            Typen = AIAssembly.GetTypes();
-            Type ListType = AIAssembly.GetType("GalmeVia." + AITypename);
-            if (ListType == null)
+            Type[] Typen = AIAssembly.GetTypes();
+            Type PluginType = AIAssembly.GetType("GalmeVia." + AITypename);
+            if (PluginType == null)
             {
                 MessageBox.Show(ValdaTia.Resources.MessageStrings.ErrorLoadingPlugin);
                 return null;
             }
-            ret = Activator.CreateInstance(ListType);
-            return ret;
+            return Activator.CreateInstance(PluginType);
         }
         private static void LoadMAIControls(string AIPath)
         {
