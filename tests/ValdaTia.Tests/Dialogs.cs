@@ -6,24 +6,23 @@ using System.Windows.Forms;
 [assembly: Xunit.AssemblyFixture(typeof(UnexpectedDialogs))]
 
 /// <summary>Closes a dialog that a call shows outside Dialogs.Answer, so that the test fails instead of waiting for a user.</summary>
-public sealed class UnexpectedDialogs : IDisposable
+public sealed class UnexpectedDialogs
 {
-    // A thread of its own, not a System.Threading.Timer: Mono aborts the timers' scheduler thread at exit,
+    // A background thread, not a System.Threading.Timer: Mono aborts the timers' scheduler thread at exit,
     // and an abort while it sorts its timers ends the run with a fatal error after all tests passed.
-    volatile bool m_Disposed;
-
     public UnexpectedDialogs()
     {
         new System.Threading.Thread(delegate ()
         {
-            for (System.Threading.Thread.Sleep(3000); !m_Disposed; System.Threading.Thread.Sleep(3000))
+            while (true)
+            {
+                System.Threading.Thread.Sleep(3000);
                 if (!Dialogs.Answering)
                     foreach (Form form in Application.OpenForms.Cast<Form>().ToArray())
                         form.BeginInvoke(new Action(() => { Console.WriteLine("Closed an unexpected dialog: " + Dialogs.Text(form)); form.Close(); }));
+            }
         }) { IsBackground = true }.Start();
     }
-
-    public void Dispose() => m_Disposed = true;
 }
 
 /// <summary>Does what the user of the host does with the wrapper's modal dialogs: reads and closes them.</summary>
